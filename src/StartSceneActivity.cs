@@ -12,6 +12,7 @@ public class StartSceneActivity : StartActivityBase
 	public override void Awake()
 	{
 		base.Awake();
+		SoundState.Load();
 		G.AddEventHandler("StartSceneLoading", HandleStartScneneLoading);
 		// The font is scaled against an 800-pixel-wide reference. For example, 20pt on a 1600-wide
 		// screen becomes 40pt.

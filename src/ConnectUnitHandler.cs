@@ -1,0 +1,1 @@
+public delegate void ConnectUnitHandler(Unit u1, Unit u2);
