@@ -102,8 +102,7 @@ public class DesignScreen : MonoBehaviour
 		
 		Sprite sp = new Sprite();
 		
-		// tex.height / 512 is integer division, so heights under 512 give 0 pixels per unit.
-		sp = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), tex.height / 512 * 51.2f);
+		sp = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), tex.height / 512f * 51.2f);
 		
 		Background.GetComponent<SpriteRenderer>().sprite = sp;
 	}
@@ -123,7 +122,7 @@ public class DesignScreen : MonoBehaviour
 	void GetFilePaths()
 	{
 		// The file list is captured once at start, so PNGs added later are not watched.
-		_filePaths = Directory.GetFiles(Application.dataPath + "\\Design\\", "*.png");
+		_filePaths = Directory.GetFiles(Application.dataPath + "/Design/", "*.png");
 		
 		_lastWriteTimes = new System.DateTime[_filePaths.Length];
 		

@@ -404,6 +404,7 @@ public class UnitTable{
 		{
 			Samples[i] = UnityEngine.Object.Instantiate(unitSample) as GameObject;
 			Samples[i].SetActive(false);
+            Samples[i].GetComponent<Unit>().UnitReference = new UnitReference(i);
             Samples[i].GetComponent<SpriteRenderer>().sprite = spriteCollection.SpriteList[i];
 		}
         Pi.G.RaiseEvent("SamplesCreated", this, Samples);
