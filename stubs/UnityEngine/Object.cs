@@ -7,7 +7,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		public string name;
+		public virtual string name { get; set; }
 		internal bool _destroyed;
 
 		/// <summary>
@@ -128,7 +128,6 @@ namespace UnityEngine
 		internal void Attach(Component component)
 		{
 			component.gameObject = this;
-			component.name = name;
 			Components.Add(component);
 		}
 
@@ -150,6 +149,12 @@ namespace UnityEngine
 	{
 		public GameObject gameObject { get; internal set; }
 		internal bool _awoken, _started, _enableCalled;
+
+		public override string name
+		{
+			get { return gameObject.name; }
+			set { gameObject.name = value; }
+		}
 
 		public Transform transform
 		{
