@@ -138,7 +138,14 @@ namespace UnityEngine
 			}
 			if (input != null)
 			{
-				input();
+				try
+				{
+					input();
+				}
+				catch (Exception e)
+				{
+					Debug.LogException(e);
+				}
 			}
 			foreach (MonoBehaviour behaviour in Behaviours().Where(b => b._started))
 			{
