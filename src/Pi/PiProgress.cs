@@ -10,16 +10,17 @@ namespace Pi
 	{
 		public event System.Action OnDone;
 
-		private object _owner;
 		private bool _started;
 		private bool _selfCompleted;
 		private bool _done;
 		private int _pendingChildren;
 		private HashSet<object> _locks = new HashSet<object>();
 
+		/// <summary>
+		/// The owner is the object the work is done for; nothing reads it back.
+		/// </summary>
 		public PiProgress(object owner)
 		{
-			_owner = owner;
 		}
 
 		public void Start()
