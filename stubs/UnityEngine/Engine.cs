@@ -28,7 +28,7 @@ namespace UnityEngine
 		private static string _pendingScene;
 		private static bool _loading;
 
-		public static int FrameCount { get; private set; }
+		internal static int FrameCount { get; private set; }
 
 		public static bool HasQuit { get; internal set; }
 

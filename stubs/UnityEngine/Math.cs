@@ -76,10 +76,6 @@ namespace UnityEngine
 			this.z = z;
 		}
 
-		public Vector3(float x, float y) : this(x, y, 0)
-		{
-		}
-
 		public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
 		public static Vector3 one { get { return new Vector3(1, 1, 1); } }
 		public static Vector3 up { get { return new Vector3(0, 1, 0); } }
@@ -119,11 +115,6 @@ namespace UnityEngine
 		public static Vector3 operator /(Vector3 a, float d)
 		{
 			return new Vector3(a.x / d, a.y / d, a.z / d);
-		}
-
-		public override string ToString()
-		{
-			return string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
 		}
 	}
 
