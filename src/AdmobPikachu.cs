@@ -96,8 +96,8 @@ public class AdmobPikachu : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits at most 5 seconds of unscaled time for the first interstitial, stopping early on load
-    /// or failure. Loading is always unlocked afterwards; the banner then loads hidden and shows
+    /// Waits at most timout seconds of unscaled time for the first interstitial, stopping early on
+    /// load or failure. Loading is always unlocked afterwards; the banner then loads hidden and shows
     /// only while paused.
     /// </summary>
     System.Collections.IEnumerator FirstAdServing(PiProgress loadingProgress, float timout)
@@ -106,7 +106,7 @@ public class AdmobPikachu : MonoBehaviour
 		
 		// Unscaled time keeps counting when timeScale is zero.
 		float start = Time.unscaledTime;
-        while ((Time.unscaledTime - start) < 5f)
+        while ((Time.unscaledTime - start) < timout)
         {
             if (_interstitialFailedToLoad) break;
             if (interstitial.IsLoaded())
@@ -181,7 +181,13 @@ public class AdmobPikachu : MonoBehaviour
 
     void RequestBanner()
     {
+#if UNITY_IPHONE
+        string adUnitId = IOSBannerUnitID;
+#elif UNITY_WP8
+        string adUnitId = WPBannerUnitID;
+#else
         string adUnitId = AndroidBannerUnitID;
+#endif
         bannerView = new BannerView(adUnitId, AdSize.SmartBanner, AdPosition.Bottom);
 
         // Called when an ad request has successfully loaded.
@@ -202,7 +208,17 @@ public class AdmobPikachu : MonoBehaviour
     {
         // Reset per request so the wait loop reacts only to the current request's failure.
         _interstitialFailedToLoad = false;
+#if UNITY_IPHONE
+        string adUnitId = IOSInterstitialUnitID;
+#elif UNITY_WP8
+        string adUnitId = WPInterstitialUnitID;
+#else
         string adUnitId = AndroidInterstitialUnitID;
+#endif
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         interstitial = new InterstitialAd(adUnitId);
         // Called when an ad request has successfully loaded.
         this.interstitial.OnAdLoaded += this.HandleInterstitialLoaded;

@@ -71,6 +71,8 @@ public class DesignScreen : MonoBehaviour
 	void RefreshOneChar(int unitId)
 	{
 		string imageDir = "file://" + Application.dataPath + "/Design/";
+		if (_samples == null)
+			return;
 		for (int i = 0; i < _samples.Length; i++)
 		{
 			int sampleId = _samples[i].GetComponent<Unit>().UnitID;

@@ -24,7 +24,7 @@ public class PauseActivity : PopUpActivityBase
 	
 	IEnumerator StartFadeIn()
 	{
-		// Back and resume are ignored until the fade-in ends, so a fade-out cannot overlap it.
+		// Back, resume and exit are ignored until the fade-in ends, so a fade-out cannot overlap it.
 		_lockButton = true;
 		yield return StartCoroutine(FadeIn(0.2f, 0.3f));
 		_lockButton = false;
@@ -37,6 +37,10 @@ public class PauseActivity : PopUpActivityBase
 	
 	public void HandleExitClick()
 	{
+		if (_lockButton)
+			return;
+		
+		_lockButton = true;
 		AsyncOperation ao = Application.LoadLevelAsync("Menu");
 		// Activation waits for the fade-out callback so the menu does not appear before the panel
 		// has left.

@@ -414,9 +414,7 @@ public class UnitTable{
 	{		
 		List<Unit> cs = GetAllUnitAvailable();
 		// Random order so repeated hints differ.
-		cs.Sort(delegate(Unit x, Unit y) {
-			return Random.value < 0.5f ? -1 : 1;
-		});
+		Pi.ListExtensions.Shuffle(cs);
 		
 		foreach(Unit c1 in cs)
 		{

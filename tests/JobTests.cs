@@ -188,6 +188,10 @@ public class JobTests : GameTest
 		Player.Click("Hint");
 		Assert.DoesNotContain(Table.GetAllUnitAvailable(), u => Hinting(u));
 		Assert.Equal("0", Label("HintRemain"));
+
+		Resume(Layout("ABCDEFGHIJ", "ABCDEFGHIJ", "JIHGFEDCBA", "JIHGFEDCBA"));
+		for (int i = 0; i < 1000; i++)
+			Assert.NotNull(Table.GetHint().Key);
 	}
 
 	[Fact]
@@ -226,7 +230,7 @@ public class JobTests : GameTest
 		Assert.NotNull(Player.Tile(0, 0));
 		Assert.True(Variables.CurrentLevel.TimeRemain < time);
 		Player.Key(KeyCode.Escape);
-		Player.Wait(0.5f);
+		Player.Wait(0.6f);
 		Player.Click("Exit");
 		Player.Wait(1);
 		Assert.Equal("Menu", Application.loadedLevelName);
