@@ -96,17 +96,17 @@ public class AdmobPikachu : MonoBehaviour
     }
 
     /// <summary>
-    /// Waits at most timout seconds of unscaled time for the first interstitial, stopping early on
+    /// Waits at most timeout seconds of unscaled time for the first interstitial, stopping early on
     /// load or failure. Loading is always unlocked afterwards; the banner then loads hidden and shows
     /// only while paused.
     /// </summary>
-    System.Collections.IEnumerator FirstAdServing(PiProgress loadingProgress, float timout)
+    System.Collections.IEnumerator FirstAdServing(PiProgress loadingProgress, float timeout)
     {
         RequestInterstitial();
 		
 		// Unscaled time keeps counting when timeScale is zero.
 		float start = Time.unscaledTime;
-        while ((Time.unscaledTime - start) < timout)
+        while ((Time.unscaledTime - start) < timeout)
         {
             if (_interstitialFailedToLoad) break;
             if (interstitial.IsLoaded())

@@ -30,10 +30,10 @@ public class GameOverActivity : PopUpActivityBase
 		}
 		G.SetVar("HighScore", highScore.ToString());
 		
-		string temp = currentLevel.LevelRound.ToString();
-		temp += currentLevel.DifficultyMode == DifficultyMode.Hard ? " Hard" : " Normal";
+		string lastRound = currentLevel.LevelRound.ToString();
+		lastRound += currentLevel.DifficultyMode == DifficultyMode.Hard ? " Hard" : " Normal";
 		
-		G.SetVar("LastRound", temp);
+		G.SetVar("LastRound", lastRound);
 		G.SetVar("GrowScore", currentLevel.Score.ToString());
 		
 		//Show lose message

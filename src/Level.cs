@@ -59,11 +59,11 @@ public class Level {
 	{
 		XmlSerializer serializer = new XmlSerializer(typeof(Level));
 		UnityEngine.Debug.Log("Load saved:" + G.Preference.GetString("saved", string.Empty).Length + ":");
-		object out_val;
+		object savedLevel;
 		using (TextReader reader = new StringReader(G.Preference.GetString("saved", string.Empty)))
 		{
 			try {
-				out_val = serializer.Deserialize(reader);
+				savedLevel = serializer.Deserialize(reader);
 			} catch (Exception e) {
 				UnityEngine.Debug.LogException(e);
 				return null;
@@ -72,7 +72,7 @@ public class Level {
 		// The flag is cleared only on successful load; a failed parse returns null and leaves it
 		// as it was.
 		Variables.SavedGameAvailable = false;
-		return (Level)out_val;
+		return (Level)savedLevel;
 	}
 
 	public static void DeleteSavedData()
@@ -83,10 +83,10 @@ public class Level {
 	
 	public static Level CreateLevel(LevelLoadDescriptor descriptor)
 	{
-		int winWidth = descriptor.NumCol;
-		int winHeight = descriptor.NumRow;
+		int numCol = descriptor.NumCol;
+		int numRow = descriptor.NumRow;
 
-		Level level = new Level(winHeight, winWidth);
+		Level level = new Level(numRow, numCol);
 		level.LevelRound = descriptor.Round;
 		
 		List<int> uniqueUnitPosition = new List<int>();
@@ -108,7 +108,7 @@ public class Level {
 
 		level.UnitIndices = uniqueUnitPosition.ToArray();
 		
-		int targetCount = winHeight * winWidth;
+		int targetCount = numRow * numCol;
 		List<UnitReference> tmpUnitRefs = new List<UnitReference>();
 		// Tiles are added in identical pairs so every picture can be cleared; an odd cell count
 		// gives one tile more than the board has cells, and that tile is never placed.
@@ -122,9 +122,9 @@ public class Level {
 		}
 		tmpUnitRefs.Shuffle();
 
-		for (int y = 0; y < winHeight; y++)
+		for (int y = 0; y < numRow; y++)
 		{
-			for (int x = 0; x < winWidth; x++)
+			for (int x = 0; x < numCol; x++)
 			{
 				int tmpIndex = UnityEngine.Random.Range(0, tmpUnitRefs.Count);
 				tmpUnitRefs[tmpIndex].TableX = x;
@@ -140,7 +140,7 @@ public class Level {
 		level.RemainUnitCount = targetCount;
 		level.UniqueUnitCount = descriptor.UniqueUnitCount;
 		// 360 seconds per 128 cells, e.g. 8 rows by 16 columns gives 360 s.
-		level.TimeLimit = level.TimeRemain = winHeight * winWidth * 360f / 128f; //128 box for 360
+		level.TimeLimit = level.TimeRemain = numRow * numCol * 360f / 128f; //128 box for 360
 		return level;
 	}
 

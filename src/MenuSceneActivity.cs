@@ -11,13 +11,13 @@ public class MenuSceneActivity : PiActivity
 	
 	public void LoadPlayScene()
 	{
-		AsyncOperation loadPlaySceneAsyn = Application.LoadLevelAsync("Play");
+		AsyncOperation loadPlaySceneAsync = Application.LoadLevelAsync("Play");
 		// The scene is held back until the progress finishes, so listeners of PlaySceneLoading can
 		// add child work before the switch.
-		loadPlaySceneAsyn.allowSceneActivation = false;
+		loadPlaySceneAsync.allowSceneActivation = false;
 		
 		PiProgress progress = new PiProgress(this);
-		progress.OnDone += () => { loadPlaySceneAsyn.allowSceneActivation = true; };
+		progress.OnDone += () => { loadPlaySceneAsync.allowSceneActivation = true; };
 		progress.Start();
 		G.RaiseEvent("PlaySceneLoading", this, progress);
 		// This completes only the progress's own part; OnDone waits for any children that were

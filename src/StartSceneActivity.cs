@@ -13,13 +13,13 @@ public class StartSceneActivity : StartActivityBase
 	{
 		base.Awake();
 		SoundState.Load();
-		G.AddEventHandler("StartSceneLoading", HandleStartScneneLoading);
+		G.AddEventHandler("StartSceneLoading", HandleStartSceneLoading);
 		// The font is scaled against an 800-pixel-wide reference. For example, 20pt on a 1600-wide
 		// screen becomes 40pt.
 		LoadingText.fontSize = Mathf.RoundToInt(LoadingText.fontSize * Screen.width / 800f);
 	}
 	
-	void HandleStartScneneLoading(PiEvent e)
+	void HandleStartSceneLoading(PiEvent e)
 	{
 		PiProgress progress = new PiProgress(this);
 		PiProgress parentProgress = e.Args as PiProgress;
@@ -39,7 +39,7 @@ public class StartSceneActivity : StartActivityBase
 	public override void OnDisable()
 	{
 		base.OnDisable();
-		G.RemoveEventHandler("StartSceneLoading", HandleStartScneneLoading);
+		G.RemoveEventHandler("StartSceneLoading", HandleStartSceneLoading);
 	}
 	
 	void Update()
