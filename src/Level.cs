@@ -92,7 +92,7 @@ public class Level {
 		List<int> uniqueUnitPosition = new List<int>();
 		// With random sets, picture ids are drawn from 35, removing random ones until
 		// UniqueUnitCount remain; otherwise ids 0..UniqueUnitCount-1 are used.
-		int numOfPuzzles = Variables.CollectUnitSetRandom ? 35 : descriptor.UniqueUnitCount;
+		int numOfPuzzles = Variables.CollectUnitSetRandom ? Variables.MaxUniqueCount : descriptor.UniqueUnitCount;
 		for (int i = 0; i < numOfPuzzles; i++)
 		{
 			uniqueUnitPosition.Add(i);
@@ -140,7 +140,7 @@ public class Level {
 		level.RemainUnitCount = targetCount;
 		level.UniqueUnitCount = descriptor.UniqueUnitCount;
 		// 360 seconds per 128 cells, e.g. 8 rows by 16 columns gives 360 s.
-		level.TimeLimit = level.TimeRemain = numRow * numCol * 360f / 128f; //128 box for 360
+		level.TimeLimit = level.TimeRemain = numRow * numCol * Variables.DefaultTimeLimit / 128f; //128 box for 360
 		return level;
 	}
 

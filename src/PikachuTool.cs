@@ -35,9 +35,9 @@ public class PikachuTool{
 		// Picture count grows with board area: 10 plus 25 per 144 cells, e.g. 9 by 16 gives 35;
 		// capped at 35.
 		int unitCount = Mathf.RoundToInt(25f * (row * targetColNum / 144f) + 10);
-		if (unitCount > 35)
+		if (unitCount > Variables.MaxUniqueCount)
 		{
-			unitCount = 35;
+			unitCount = Variables.MaxUniqueCount;
 		}
 		new LevelLoadDescriptor()
 		{
@@ -45,8 +45,8 @@ public class PikachuTool{
 			NumCol = targetColNum,
 			NumRow = row,
 			UniqueUnitCount = unitCount,
-			Shuffle = 5,
-			Hint = 9,
+			Shuffle = Variables.InitShuffleCount,
+			Hint = Variables.InitHintCount,
 			Mode = mode
 		}.Send();		
 	}

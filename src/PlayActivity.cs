@@ -240,7 +240,7 @@ public class PlayActivity : PiActivity
 			}
 		}
 		
-		yield return new WaitForSeconds(0.4f);
+		yield return new WaitForSeconds(Variables.DelayOnConnect);
 		
 		Destroy(LineContainer);
 		UnitTable.CompleteConnect();

@@ -158,7 +158,7 @@ public class UnitTable{
     public List<Vector3> Path = new List<Vector3>();
 	public void CompleteConnect()
 	{
-		_level.Score += 10;
+		_level.Score += Variables.ScorePerConnect;
         Pi.G.SetVar("CurrentScore", _level.Score.ToString("D6"));
 		
 		if(_level.RemainUnitCount > 0)
@@ -398,7 +398,7 @@ public class UnitTable{
 	
     void BuildSamples(SpriteCollection spriteCollection, GameObject unitSample)
 	{
-		int uniqueCount = 35;
+		int uniqueCount = Variables.MaxUniqueCount;
 		Samples = new GameObject[uniqueCount];
 		for(int i = 0 ; i < uniqueCount ; ++i)
 		{
