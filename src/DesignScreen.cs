@@ -58,11 +58,9 @@ public class DesignScreen : MonoBehaviour
 			while (!www.isDone) {};
 			Texture2D downloadedTexture = new Texture2D(1, 1, TextureFormat.ARGB32, true);
 			www.LoadImageIntoTexture(downloadedTexture);
-			Sprite sp = new Sprite();
-			
 			// The pixels-per-unit value scales a sprite of any resolution to the same world size.
 			// For example, a 128px image gives 128 / 63.877 * 100, about 200.4.
-			sp = Sprite.Create(www.texture, new Rect(0,0, downloadedTexture.width, downloadedTexture.height), new Vector2(0.5f, 0.5f), downloadedTexture.width / 63.877f * 100.0f);
+			Sprite sp = Sprite.Create(www.texture, new Rect(0,0, downloadedTexture.width, downloadedTexture.height), new Vector2(0.5f, 0.5f), downloadedTexture.width / 63.877f * 100.0f);
 
 			_samples[i].GetComponent<SpriteRenderer>().sprite = sp;
 		}
@@ -102,9 +100,7 @@ public class DesignScreen : MonoBehaviour
 		
 		Texture2D tex = www.texture;
 		
-		Sprite sp = new Sprite();
-		
-		sp = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), tex.height / 512f * 51.2f);
+		Sprite sp = Sprite.Create(www.texture, new Rect(0, 0, tex.width, tex.height), new Vector2(0.5f, 0.5f), tex.height / 512f * 51.2f);
 		
 		Background.GetComponent<SpriteRenderer>().sprite = sp;
 	}
@@ -172,7 +168,6 @@ public class DesignScreen : MonoBehaviour
 			WWW www = new WWW(imageDir + "back.png");
 			while (!www.isDone) {};
 			Sprite back = PlayScene.SpriteCollection.SpriteList[35];
-			www.LoadImageIntoTexture(back.texture);
 			www.LoadImageIntoTexture(back.texture);
 		}
 	}

@@ -314,7 +314,7 @@ public class UnitTable{
             if (CanConnectOneLine(toUnit.TableX, tableY, toUnit))
             {
                 changePoint = TableCoordToLocalPos(toUnit.TableX, tableY);
-                return true; ;
+                return true;
             }
         }
 		else 

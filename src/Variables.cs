@@ -26,7 +26,7 @@ public static class Variables
         get
         {
             // A missing key reads 0, so nothing counts as saved until set.
-            return PlayerPrefs.GetInt("SaGaAva") > 0 ? true : false;
+            return PlayerPrefs.GetInt("SaGaAva") > 0;
         }
         set
         {
